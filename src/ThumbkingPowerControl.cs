@@ -152,8 +152,8 @@ namespace Intel.GALDETRO.Services.PowerControl
                 }
                 gpioPinInterface.Unlock();
             }
-            // Only a pin reading PinLow counts as on; a pin read as null also counts as off.
-            if ((pin != null) && (pin.GpioCurrentState == PlatformObject.GpioPinStates.PinLow))
+            // Only a pin reading GpioHigh counts as on; a pin read as null also counts as off.
+            if ((pin != null) && (pin.GpioCurrentState == PlatformObject.GpioPinStates.GpioHigh))
             {
                 return true;
             }
