@@ -38,6 +38,7 @@ namespace Tests
             control.PortOff(0);
             Assert.Equal(new[] { false, true }, control.GetPortsStates(new List<int> { 0, 1 }));
             control.PortsOff(new List<int> { 1 });
+            Assert.Equal(0, board.Levels["B"]);
             control.AllPortsOn();
             Assert.Equal(0xC0, board.Levels["B"]);
             control.AllPortsOff();
