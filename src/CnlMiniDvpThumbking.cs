@@ -45,13 +45,17 @@ namespace Intel.GALDETRO.Services.PowerControl
             }
 
             gpioPortInterface.Lock();
-
-            // Both masks carry the same bit, so pin 0 of port C becomes an output. A GpioNumber of
-            // 0 gives mask 1, and 3 gives mask 8.
-            gpioPortInterface.GPIOSetMode((uint)(1 << pin0PortC.GpioNumber), (uint)(1 << pin0PortC.GpioNumber));
-            gpioPortInterface.GPIOClearPins((uint)(1 << pin0PortC.GpioNumber));
-
-            gpioPortInterface.Unlock();
+            try
+            {
+                // Both masks carry the same bit, so pin 0 of port C becomes an output. A GpioNumber of
+                // 0 gives mask 1, and 3 gives mask 8.
+                gpioPortInterface.GPIOSetMode((uint)(1 << pin0PortC.GpioNumber), (uint)(1 << pin0PortC.GpioNumber));
+                gpioPortInterface.GPIOClearPins((uint)(1 << pin0PortC.GpioNumber));
+            }
+            finally
+            {
+                gpioPortInterface.Unlock();
+            }
         }
 
         public override void Close()
@@ -72,16 +76,21 @@ namespace Intel.GALDETRO.Services.PowerControl
             if ((portNum < AC_SWITCH_NUMBER) && (portNum >= 0))
             {
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    gpioPinInterface.SetPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        gpioPinInterface.SetPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        gpioPinInterface.SetPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    gpioPinInterface.SetPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-
-                gpioPinInterface.Unlock();
             }
         }
 
@@ -109,16 +118,21 @@ namespace Intel.GALDETRO.Services.PowerControl
             if ((portNum < AC_SWITCH_NUMBER) && (portNum >= 0))
             {
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    gpioPinInterface.ClearPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        gpioPinInterface.ClearPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        gpioPinInterface.ClearPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    gpioPinInterface.ClearPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-
-                gpioPinInterface.Unlock();
             }
         }
 
@@ -128,16 +142,21 @@ namespace Intel.GALDETRO.Services.PowerControl
             if ((portNum < AC_SWITCH_NUMBER) && (portNum >= 0))
             {
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    stateGpio = gpioPinInterface.ReadPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        stateGpio = gpioPinInterface.ReadPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        stateGpio = gpioPinInterface.ReadPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    stateGpio = gpioPinInterface.ReadPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-
-                gpioPinInterface.Unlock();
             }
 
             // A low pin reads as on. An out-of-range index reads as off.

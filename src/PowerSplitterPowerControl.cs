@@ -167,10 +167,12 @@ namespace Intel.GALDETRO.Services.PowerControl
             {
                 return;
             }
-            // The old device is closed before the new one is opened, and the insert and remove
-            // events are only forwarded for devices selected here.
+            // The old device is detached and closed before the new one is opened, and the insert
+            // and remove events are only forwarded for the device selected here.
             if (deviceIndex >= 0 && deviceIndex < this.GetNumDevices())
             {
+                powerSplitterInterfaces[this.deviceIndex].OnDeviceInserted -= PowerSplitterPowerControl_OnDeviceInserted;
+                powerSplitterInterfaces[this.deviceIndex].OnDeviceRemoved -= PowerSplitterPowerControl_OnDeviceRemoved;
                 powerSplitterInterfaces[this.deviceIndex].Close();
                 this.deviceIndex = deviceIndex;
                 powerSplitterInterfaces[this.deviceIndex].Open();

@@ -90,20 +90,26 @@ namespace Intel.GALDETRO.Services.PowerControl
 
         public virtual void PortOn(int portNum)
         {
-            // Lock and Unlock wrap each pin change; Unlock is skipped if SetPin throws.
+            // Lock and Unlock wrap each pin change; Unlock runs even if SetPin throws.
             if ((portNum < AC_SWITCH_NUMBER) && (portNum >= 0))
             {
                 // Turning a port on sets its pin.
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    gpioPinInterface.SetPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        gpioPinInterface.SetPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        gpioPinInterface.SetPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    gpioPinInterface.SetPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-                gpioPinInterface.Unlock();
             }
         }
 
@@ -113,15 +119,21 @@ namespace Intel.GALDETRO.Services.PowerControl
             {
                 // Turning a port off clears its pin.
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    gpioPinInterface.ClearPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        gpioPinInterface.ClearPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        gpioPinInterface.ClearPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    gpioPinInterface.ClearPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-                gpioPinInterface.Unlock();
             }
         }
 
@@ -142,15 +154,21 @@ namespace Intel.GALDETRO.Services.PowerControl
             if ((portNum < AC_SWITCH_NUMBER) && (portNum >= 0))
             {
                 gpioPinInterface.Lock();
-                if (portNum == 0)
+                try
                 {
-                    pin = gpioPinInterface.ReadPin(pin6PortB);
+                    if (portNum == 0)
+                    {
+                        pin = gpioPinInterface.ReadPin(pin6PortB);
+                    }
+                    else if (portNum == 1)
+                    {
+                        pin = gpioPinInterface.ReadPin(pin7PortB);
+                    }
                 }
-                else if (portNum == 1)
+                finally
                 {
-                    pin = gpioPinInterface.ReadPin(pin7PortB);
+                    gpioPinInterface.Unlock();
                 }
-                gpioPinInterface.Unlock();
             }
             // Only a pin reading GpioHigh counts as on; a pin read as null also counts as off.
             if ((pin != null) && (pin.GpioCurrentState == PlatformObject.GpioPinStates.GpioHigh))
