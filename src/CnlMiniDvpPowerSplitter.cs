@@ -39,9 +39,15 @@ namespace Intel.GALDETRO.Services.PowerControl
             // Both pins are cleared while the interface is locked before the base opens, so they
             // start in the same state each time.
             gpioPinInterface.Lock();
-            gpioPinInterface.ClearPin(pin6PortB);
-            gpioPinInterface.ClearPin(pin7PortB);
-            gpioPinInterface.Unlock();
+            try
+            {
+                gpioPinInterface.ClearPin(pin6PortB);
+                gpioPinInterface.ClearPin(pin7PortB);
+            }
+            finally
+            {
+                gpioPinInterface.Unlock();
+            }
             base.Open();
         }
         public override void Close()
