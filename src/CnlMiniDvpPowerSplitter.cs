@@ -27,8 +27,8 @@ namespace Intel.GALDETRO.Services.PowerControl
             platformObject = new PlatformObject();
             // Gpios[1] and Gpios[2] of GpioPorts[1] are the two pins this class drives, the same
             // pair ThumbkingPowerControl uses for ports 0 and 1.
-            pin6PortB = (GpioPin)platformObject.GpioPorts[1].Gpios[1];
-            pin7PortB = (GpioPin)platformObject.GpioPorts[1].Gpios[2];
+            pin6PortB = platformObject.GpioPorts[1].Gpios[1];
+            pin7PortB = platformObject.GpioPorts[1].Gpios[2];
             gpioPinInterface = GpioPinInterfaceConrol.GetThumbKingFtdiDeviceInterface(this.deviceId);
         }
 

@@ -40,8 +40,8 @@ namespace Intel.GALDETRO.Services.PowerControl
             gpioPinInterface.ServerDownEvent += new ServerUpDown(ftdiDevice_ServerDownEvent);
             // Pins are taken from the platform object passed in, so port 0 and port 1 always map
             // to Gpios[1] and Gpios[2] of GpioPorts[1].
-            pin6PortB = (PlatformObject.GpioPin)platformObject.GpioPorts[1].Gpios[1];
-            pin7PortB = (PlatformObject.GpioPin)platformObject.GpioPorts[1].Gpios[2];
+            pin6PortB = platformObject.GpioPorts[1].Gpios[1];
+            pin7PortB = platformObject.GpioPorts[1].Gpios[2];
         }
         void ftdiDevice_ServerDownEvent()
         {
